@@ -1,0 +1,40 @@
+using UnityEngine;
+using GoogleMobileAds.Api;
+
+public class AdMob : MonoBehaviour {
+	public string adUnitIdForIOS;
+	public string adUnitIdForAndroid;
+	private string adUnitId;
+	InterstitialAd interstitial;
+
+	void Start ()
+	{
+		RequestAD ();
+	}
+
+	void RequestAD()
+	{
+		// The Android unit id is used on every platform; adUnitIdForIOS is not read here.
+		adUnitId = adUnitIdForAndroid;
+		interstitial = new InterstitialAd (adUnitId);
+		AdRequest request = new AdRequest.Builder ().Build ();
+		interstitial.LoadAd (request);
+	}
+
+	public void ShowInterstitialAd()
+	{
+		// Shows the ad only once it has loaded; otherwise it only logs.
+		if (interstitial.IsLoaded()) {
+
+			interstitial.Show ();
+		} else {
+			Debug.Log ("Interstitial is not ready yet.");
+		}
+	}
+
+	public void DestroyInterstitialAd()
+	{
+		// Releases the interstitial; ShowInterstitialAd must not be called on it afterwards.
+		interstitial.Destroy ();
+	}
+}
