@@ -1,0 +1,105 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// Does the Unity player's part: loads "Home", runs its first frame, and runs frames from the commands typed on standard
+/// input, one a line, until the end of input or Application.Quit().
+/// </summary>
+public static class Program
+{
+    public static void Main()
+    {
+        EngineHost.prefsFile = "playerprefs.txt";
+        Scenes.Register();
+        SceneManager.LoadScene("Home");
+        EngineHost.Frame();
+        string line;
+        while (!EngineHost.quit && (line = Console.ReadLine()) != null)
+        {
+            Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+        }
+    }
+
+    static void Run(string[] words)
+    {
+        switch (words.FirstOrDefault())
+        {
+            case null:
+                break;
+            case "wait":
+                int frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / EngineHost.frameTime);
+                for (int i = 0; i < frames && !EngineHost.quit; i++)
+                {
+                    EngineHost.Frame();
+                }
+                break;
+            case "hold":
+            case "release":
+                EngineHost.SetButton("Fire1", words[0] == "hold");
+                break;
+            case "back":
+                EngineHost.PressKey(KeyCode.Escape);
+                EngineHost.Frame();
+                break;
+            case "click":
+                Click(words[1], words.ElementAtOrDefault(2));
+                break;
+            case "show":
+                Show();
+                break;
+            default:
+                Console.WriteLine("unknown command: " + words[0]);
+                break;
+        }
+    }
+
+    /// <summary>
+    /// What a UI button does: calls the public method of the active component of that type.
+    /// </summary>
+    static void Click(string target, string argument)
+    {
+        string[] parts = target.Split('.');
+        Component component = EngineHost.sceneObjects.Where(o => o.activeInHierarchy)
+            .SelectMany(o => o.GetComponents<MonoBehaviour>())
+            .FirstOrDefault(c => c.GetType().Name == parts[0]);
+        MethodInfo method = component?.GetType().GetMethod(parts.ElementAtOrDefault(1) ?? "", BindingFlags.Public | BindingFlags.Instance);
+        if (method == null)
+        {
+            Console.WriteLine("no active " + target);
+            return;
+        }
+        method.Invoke(component, argument == null ? null : new object[] { argument });
+    }
+
+    /// <summary>
+    /// Prints the scene's name, each active object that shows text or a sprite, then each active
+    /// object with a Rigidbody2D and its position.
+    /// </summary>
+    static void Show()
+    {
+        Console.WriteLine("scene " + EngineHost.sceneName);
+        var active = EngineHost.sceneObjects.Where(o => o.activeInHierarchy).ToList();
+        foreach (GameObject o in active)
+        {
+            Text text = o.GetComponent<Text>();
+            Sprite sprite = o.GetComponent<SpriteRenderer>()?.sprite ?? o.GetComponent<Image>()?.sprite;
+            if (text != null)
+            {
+                Console.WriteLine("  " + o.name + ": " + text.text);
+            }
+            else if (sprite != null)
+            {
+                Console.WriteLine("  " + o.name + ": [" + sprite.name + "]");
+            }
+        }
+        foreach (GameObject o in active.Where(o => o.GetComponent<Rigidbody2D>() != null))
+        {
+            Console.WriteLine("  " + o.name + " at " + (Vector2)o.transform.position);
+        }
+    }
+}
