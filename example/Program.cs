@@ -31,9 +31,8 @@ public static class Program
         {
             case null:
                 break;
-            case "wait":
-                int frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / EngineHost.frameTime);
-                for (int i = 0; i < frames && !EngineHost.quit; i++)
+            case "wait" when float.TryParse(words.ElementAtOrDefault(1), NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
+                for (int i = 0; i < Math.Round(seconds / EngineHost.frameTime) && !EngineHost.quit; i++)
                 {
                     EngineHost.Frame();
                 }
@@ -47,19 +46,20 @@ public static class Program
                 EngineHost.Frame();
                 break;
             case "click":
-                Click(words[1], words.ElementAtOrDefault(2));
+                Click(words.ElementAtOrDefault(1) ?? "", words.ElementAtOrDefault(2));
                 break;
             case "show":
                 Show();
                 break;
             default:
-                Console.WriteLine("unknown command: " + words[0]);
+                Console.WriteLine("unknown command: " + string.Join(" ", words));
                 break;
         }
     }
 
     /// <summary>
-    /// What a UI button does: calls the public method of the active component of that type.
+    /// What a UI button does: calls the public method of the active component of that type, with
+    /// the string argument if one is given.
     /// </summary>
     static void Click(string target, string argument)
     {
@@ -67,7 +67,8 @@ public static class Program
         Component component = EngineHost.sceneObjects.Where(o => o.activeInHierarchy)
             .SelectMany(o => o.GetComponents<MonoBehaviour>())
             .FirstOrDefault(c => c.GetType().Name == parts[0]);
-        MethodInfo method = component?.GetType().GetMethod(parts.ElementAtOrDefault(1) ?? "", BindingFlags.Public | BindingFlags.Instance);
+        MethodInfo method = component?.GetType().GetMethods().FirstOrDefault(m => m.Name == parts.ElementAtOrDefault(1)
+            && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(argument == null ? new Type[0] : new[] { typeof(string) }));
         if (method == null)
         {
             Console.WriteLine("no active " + target);

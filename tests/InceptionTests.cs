@@ -75,14 +75,17 @@ public class InceptionTests
     }
 
     [Fact]
-    public void BuildingsMoveLeftAndGoBackToTheirPoolOffScreen()
+    public void BuildingsComeAtIntervalsMoveLeftAndGoBackToTheirPoolOffScreen()
     {
         Play.StartRun();
-        GameObject building = EngineHost.sceneObjects.First(o => o.activeSelf && o.GetComponent<BuildingMover>() != null);
+        GameObject building = EngineHost.sceneObjects.Single(o => o.activeSelf && o.GetComponent<BuildingMover>() != null);
         float spawnX = building.transform.position.x;
-        Play.Wait(1);
-        Assert.Equal(spawnX - 5, building.transform.position.x, 1);
-        Play.Wait(3.5f);
+        Play.Wait(1.5f);
+        Assert.Equal(spawnX - 7.5f, building.transform.position.x, 1);
+        Assert.Single(EngineHost.sceneObjects, o => o.activeSelf && o.GetComponent<BuildingMover>() != null);
+        Play.Wait(0.2f);
+        Assert.Equal(2, EngineHost.sceneObjects.Count(o => o.activeSelf && o.GetComponent<BuildingMover>() != null));
+        Play.Wait(3);
         Assert.False(building.activeSelf);
         Assert.Equal(11, building.transform.position.x);
     }
@@ -263,6 +266,22 @@ public class InceptionTests
         Play.Wait(2);
         Assert.Equal(("5", "7"), (Play.Text("FinalScore"), Play.Text("BestScore")));
         Assert.Equal(7, PlayerPrefs.GetInt("highscore"));
+    }
+
+    [Fact]
+    public void HittingABuildingOrLeavingTheScreenEndsTheRound()
+    {
+        Play.StartRun().transform.position = new Vector3(-5, -3, 0);
+        Play.Wait(2.8f);
+        Assert.True(Play.Object("Player").activeSelf);
+        Play.Wait(0.3f);
+        Assert.False(Play.Object("Player").activeSelf);
+        Assert.True(Play.Object("GameOverPanel").activeSelf);
+
+        Play.StartRun().velocity = new Vector2(0, 20);
+        Play.Wait(0.3f);
+        Assert.False(Play.Object("Player").activeSelf);
+        Assert.True(Play.Object("GameOverPanel").activeSelf);
     }
 
     [Fact]
