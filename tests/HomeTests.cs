@@ -79,11 +79,10 @@ public class HomeTests
         Play.Find<DonationController>().DonationEnable();
         EngineHost.Frame();
         Assert.Contains("OnInitialized: PASS", Play.log.ToString());
-        purchaser.DonateToDeveloper();
-        purchaser.DonateToDesigner();
-        purchaser.DonateToMarketer();
-        purchaser.DonateToBrivenor();
-        purchaser.BuySubscription();
+        foreach (var buy in typeof(Purchaser).GetMethods().Where(m => m.Name.StartsWith("Donate") || m.Name == "BuySubscription"))
+        {
+            buy.Invoke(purchaser, null);
+        }
         Assert.Equal(5, Play.log.ToString().Split("OnPurchaseFailed: FAIL").Length - 1);
         Assert.DoesNotContain("ProcessPurchase", Play.log.ToString());
 
