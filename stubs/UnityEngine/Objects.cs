@@ -208,7 +208,7 @@ namespace UnityEngine
 
         public static GameObject FindGameObjectWithTag(string tag)
         {
-            return EngineHost.objects.FirstOrDefault(o => o.live && o.activeInHierarchy && o.tag == tag);
+            return EngineHost.activeObjects.FirstOrDefault(o => o.tag == tag);
         }
     }
 

@@ -78,7 +78,7 @@ namespace UnityEngine
         /// </summary>
         internal static void Step(float dt)
         {
-            List<GameObject> active = EngineHost.objects.Where(o => o.live && o.activeInHierarchy).ToList();
+            List<GameObject> active = EngineHost.activeObjects.ToList();
             active.SelectMany(o => o.components.OfType<Rigidbody2D>()).ToList().ForEach(rb => rb.Step(dt));
             List<Collider2D> colliders = active.SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
             Vector2[] centers = colliders.Select(c => c.Center).ToArray();
