@@ -78,8 +78,9 @@ public static class Program
     }
 
     /// <summary>
-    /// Prints the scene's name, each active object that shows text or a sprite, then each active
-    /// object with a Rigidbody2D and its position.
+    /// Prints the scene's name, each active object that shows text or a sprite, with its colour when not
+    /// opaque white and "hidden" when its SpriteRenderer is off, the active objects that play a sound or
+    /// particles, then each active object with a Rigidbody2D and its position.
     /// </summary>
     static void Show()
     {
@@ -88,16 +89,19 @@ public static class Program
         foreach (GameObject o in active)
         {
             Text text = o.GetComponent<Text>();
-            Sprite sprite = o.GetComponent<SpriteRenderer>()?.sprite ?? o.GetComponent<Image>()?.sprite;
-            if (text != null)
+            SpriteRenderer renderer = o.GetComponent<SpriteRenderer>();
+            Image image = o.GetComponent<Image>();
+            Sprite sprite = renderer?.sprite ?? image?.sprite;
+            if (text == null && sprite == null)
             {
-                Console.WriteLine("  " + o.name + ": " + text.text);
+                continue;
             }
-            else if (sprite != null)
-            {
-                Console.WriteLine("  " + o.name + ": [" + sprite.name + "]");
-            }
+            Color color = text != null ? text.color : renderer?.sprite != null ? renderer.color : image.color;
+            Console.WriteLine("  " + o.name + ": " + (text != null ? text.text : "[" + sprite.name + "]")
+                + (color.Equals(Color.white) ? "" : " " + color) + (renderer != null && !renderer.enabled ? " hidden" : ""));
         }
+        Console.WriteLine("  playing: " + string.Join(" ", active.Where(o => o.GetComponent<ParticleSystem>()?.isPlaying == true
+            || o.GetComponent<AudioSource>()?.isPlaying == true).Select(o => o.name)));
         foreach (GameObject o in active.Where(o => o.GetComponent<Rigidbody2D>() != null))
         {
             Console.WriteLine("  " + o.name + " at " + (Vector2)o.transform.position);
