@@ -14,8 +14,8 @@ public class AdMob : MonoBehaviour {
 
 	void RequestAD()
 	{
-		// The Android unit id is used on every platform; adUnitIdForIOS is not read here.
-		adUnitId = adUnitIdForAndroid;
+		// iOS takes its own unit id; every other platform takes the Android one.
+		adUnitId = Application.platform == RuntimePlatform.IPhonePlayer ? adUnitIdForIOS : adUnitIdForAndroid;
 		interstitial = new InterstitialAd (adUnitId);
 		AdRequest request = new AdRequest.Builder ().Build ();
 		interstitial.LoadAd (request);

@@ -38,9 +38,13 @@ public class AirshipsController : MonoBehaviour
     // Creates object pool of airship types
     void Awake()
     {
-        // Only stage3 prefabs get pools here, and Attack fetches by the chosen prefab's name, so
-        // every airship chosen must have a pool.
+        // Attack fetches by the chosen prefab's name, so every airship that can be chosen gets a
+        // pool; a prefab named in several stages shares one pool.
+        CreateObjectPoolsForStage(stage1);
+        CreateObjectPoolsForStage(stage2);
         CreateObjectPoolsForStage(stage3);
+        if (testFlight)
+            CreateObjectPool(testAirShip);
     }
 
     void CreateObjectPoolsForStage(GameObject[] objs)

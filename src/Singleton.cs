@@ -14,7 +14,8 @@ public class Singleton<T> where T : class, new()
             {  
                 lock (syncRoot)
                 { 
-                    instance = new T(); 
+                    if (instance == null)
+                        instance = new T(); 
                 }
                 if (instance == null) 
                 {

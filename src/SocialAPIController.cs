@@ -17,7 +17,7 @@ public class SocialAPIController : MonoBehaviour {
                 {
                     if(instance==null)
                     {
-                        instance = new SocialAPIController();
+                        instance = new GameObject("SocialAPIController").AddComponent<SocialAPIController>();
                     }
                 }
             }
@@ -41,6 +41,12 @@ public class SocialAPIController : MonoBehaviour {
     public void SignOut()
     {
         ((PlayGamesPlatform)Social.Active).SignOut();
+    }
+
+    void Awake()
+    {
+        // The scene's object is the one Instance hands out.
+        instance = this;
     }
 
     // Use this for initialization

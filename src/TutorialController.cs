@@ -60,7 +60,8 @@ public class TutorialController : MonoBehaviour
         Player.GetComponent<PlayerController>().Rise();
         FadeOut();
         gameController.GameStart();
-        gameObject.SetActive(false);
+        // Only the updates stop; the text stays up to fade out before FadeOut destroys it.
+        enabled = false;
     }
 
     void FadeOut()

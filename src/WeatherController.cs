@@ -66,6 +66,7 @@ public class WeatherController : MonoBehaviour {
                 snow.gameObject.SetActive(true);
                 snow.Play();
                 rain.Stop();
+                audioSource.Stop();
                 rainSwitch = false;
                 snowSwitch = true;
                 ChangePlayerMovement(false);
@@ -75,6 +76,7 @@ public class WeatherController : MonoBehaviour {
             default:    // 그 외는 맑음                 
                 snow.Stop();
                 rain.Stop();
+                audioSource.Stop();
                 rainSwitch = false;
                 snowSwitch = false;
                 ChangePlayerMovement(true);

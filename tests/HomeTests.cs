@@ -105,6 +105,12 @@ public class HomeTests
         Play.Find<SocialAPIController>().SignOut();
         SocialAPIController.Instance.Score(20);
         Assert.EndsWith("score submission failed" + Environment.NewLine, Play.log.ToString());
+
+        // With no controller in the scene, Instance makes one that signs in at its start.
+        Play.Launch("Inception");
+        SocialAPIController.Instance.ShowLeaderboard();
+        EngineHost.Frame();
+        Assert.Contains("Authenticated, checking achievements", Play.log.ToString());
     }
 
     [Fact]

@@ -26,7 +26,8 @@ public class InceptionTests
         Play.Hold(true);
         EngineHost.Frame();
         Assert.True(Playing());
-        Assert.False(Play.Object("Tutorial").activeSelf);
+        Play.Wait(0.5f);
+        Assert.Empty(Play.Active("Tutorial"));
     }
 
     [Fact]
@@ -128,6 +129,21 @@ public class InceptionTests
         Vector2 velocity = missile.GetComponent<Rigidbody2D>().velocity;
         Assert.Equal(0, velocity.x * toCraft.y - velocity.y * toCraft.x, 2);
         Assert.True(velocity.x < 0);
+
+        // An airship that only the first stages name gets a pool too.
+        GameObject glider = EngineHost.Prefab("Glider");
+        glider.AddComponent<SpriteRenderer>().sprite = EngineHost.BlankSprite("Glider", 1, 1);
+        glider.AddComponent<Rigidbody2D>().isKinematic = true;
+        glider.AddComponent<AirshipMover>().relativeSpeed = 1;
+        var holder = new GameObject("EarlyAirships");
+        holder.SetActive(false);
+        var early = holder.AddComponent<AirshipsController>();
+        early.stage1 = early.stage2 = new[] { glider };
+        early.stage3 = airships.stage3;
+        holder.SetActive(true);
+        early.Spawn(new Vector2(2, 3));
+        Play.Wait(0.5f);
+        Assert.Single(Play.Active("Glider"));
     }
 
     [Fact]
@@ -326,9 +342,9 @@ public class InceptionTests
         }
         Play.Hold(true);
         EngineHost.Frame();
-        Assert.True(Play.Object("Tutorial").activeSelf);
+        Assert.False(Playing());
         EngineHost.Frame();
-        Assert.False(Play.Object("Tutorial").activeSelf);
+        Assert.True(Playing());
 
         Play.SetScore(30);
         Play.Find<GameController>().Restart();

@@ -9,7 +9,8 @@ using System.Linq;
 namespace UnityEngine
 {
     /// <summary>
-    /// Base of every engine object. A destroyed object compares equal to null, as in Unity.
+    /// Base of every engine object. A destroyed object, and each component of a destroyed
+    /// GameObject, compares equal to null, as in Unity.
     /// </summary>
     public class Object
     {
