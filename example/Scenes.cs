@@ -221,7 +221,7 @@ public static class Scenes
         return building;
     }
 
-    static GameObject Airship(string name, float y, float relativeSpeed)
+    public static GameObject Airship(string name, float y, float relativeSpeed)
     {
         GameObject airship = EngineHost.Prefab(name);
         airship.transform.position = new Vector3(0, y, 0);

@@ -131,10 +131,7 @@ public class InceptionTests
         Assert.True(velocity.x < 0);
 
         // An airship that only the first stages name gets a pool too.
-        GameObject glider = EngineHost.Prefab("Glider");
-        glider.AddComponent<SpriteRenderer>().sprite = EngineHost.BlankSprite("Glider", 1, 1);
-        glider.AddComponent<Rigidbody2D>().isKinematic = true;
-        glider.AddComponent<AirshipMover>().relativeSpeed = 1;
+        GameObject glider = Scenes.Airship("Glider", 0, 1);
         var holder = new GameObject("EarlyAirships");
         holder.SetActive(false);
         var early = holder.AddComponent<AirshipsController>();
