@@ -43,7 +43,7 @@ public class ObjectPool
     {
         // Each copy takes the template's name so DeactivateObject can find its pool by name;
         // renaming a pooled object breaks that lookup.
-        GameObject newItem = Object.Instantiate(pooledObj, initialPosition, initialRotation) as GameObject;
+        GameObject newItem = Object.Instantiate(pooledObj, initialPosition, initialRotation);
         newItem.SetActive(false);
         newItem.name = pooledObj.name;
         pooledObjects.Add(newItem);
