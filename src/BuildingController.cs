@@ -52,8 +52,7 @@ public class BuildingController : MonoBehaviour
             
 
             // Paused by Time.timeScale 0, since WaitForSeconds uses scaled time.
-            float timeInterval = GetNextSpawningTime(buildingSize);
-            yield return new WaitForSeconds(timeInterval);
+            yield return new WaitForSeconds(GetNextSpawningTime(buildingSize));
         }
     }
 
@@ -85,8 +84,7 @@ public class BuildingController : MonoBehaviour
 
     Vector2 GetBuildingSize(GameObject building)
     {
-        Vector2 spriteSize = building.GetComponentInChildren<SpriteRenderer>().bounds.size;
-        return new Vector2(spriteSize.x, spriteSize.y);
+        return building.GetComponentInChildren<SpriteRenderer>().bounds.size;
     }
 
     /// <summary>
